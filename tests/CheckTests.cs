@@ -69,7 +69,7 @@ namespace WelveNex.Tests
         }
 
         [Fact]
-        public void UserCheckWithoutAnswerClosesWindowAndSaysNoConnection()
+        public void UserCheckWithoutUpdateFileClosesWindowAndSaysNoConnection()
         {
             FormCheckUpdate open = null;
             String box = null;

@@ -107,9 +107,10 @@ namespace WelveNex
                 {
                     BinaryFormatter bin = new BinaryFormatter();
                     bin.Binder = new SettingsBinder();
-                    FileStream stream = new FileStream(this.settingsFile, FileMode.Open, FileAccess.Read);
-                    settings = (Settings)bin.Deserialize(stream);
-                    stream.Close();
+                    using (FileStream stream = new FileStream(this.settingsFile, FileMode.Open, FileAccess.Read))
+                    {
+                        settings = (Settings)bin.Deserialize(stream);
+                    }
                 }
                 catch (System.Runtime.Serialization.SerializationException e)
                 {

@@ -47,7 +47,7 @@ namespace WelveNex.Tests
         public void UserCheckDownloadsAndStartsNewerVersion()
         {
             bool clicked = false;
-            RunCheck("1.0.9", "1.1.0", true, () =>
+            RunCheck("1.0.10", "1.1.0", true, () =>
             {
                 FormCheckUpdate form = Window();
                 if (!clicked && (form != null) && (form.label1.Text == ResourceCheckUpdate.NewVersion))
@@ -99,7 +99,7 @@ namespace WelveNex.Tests
         public void AutomaticCheckWithoutNewerVersionOpensNothing()
         {
             int ticks = 0;
-            RunCheck("1.0.2", "1.0.1", false, () => (Application.OpenForms.Count > 0) || (++ticks > 10));
+            RunCheck("1.9.0", "1.0.10", false, () => (Application.OpenForms.Count > 0) || (++ticks > 10));
             Assert.Equal(11, ticks);
         }
     }

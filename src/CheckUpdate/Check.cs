@@ -191,8 +191,8 @@ namespace WelveNex.CheckUpdate
             string updateStr = webClient.DownloadString(uriUpdate);
             string[] updateStrSplit = updateStr.Split(' ');
             file = updateStrSplit[1];
-            int versionUp = Convert.ToInt32(version.Replace(".", ""));
-            int versionUpdate = Convert.ToInt32(updateStrSplit[0].Replace(".", ""));
+            Version versionUp = new Version(version);
+            Version versionUpdate = new Version(updateStrSplit[0]);
             if (versionUpdate > versionUp)
             {
                 return true;

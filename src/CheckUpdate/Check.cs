@@ -187,7 +187,6 @@ namespace WelveNex.CheckUpdate
 
         private bool IsUpdate()
         {
-            bool result = false;
             string updateStr = webClient.DownloadString(uriUpdate);
             string[] updateStrSplit = updateStr.Split(' ');
             file = updateStrSplit[1];
@@ -197,7 +196,7 @@ namespace WelveNex.CheckUpdate
             {
                 return true;
             }
-            return result;
+            return false;
         }
     }
 }
